@@ -1,0 +1,244 @@
+using System;
+using System.IO;
+using System.Collections.Generic;
+using System.Collections;
+using System.Windows.Forms;
+using System.Diagnostics;
+using System.Text;
+using PE.Common;
+using System.Xml.Serialization;
+using Microsoft.Win32;
+using Convert = System.Convert;
+
+namespace PE.StartupParameters
+{
+    /// <summary>
+    /// Launches the toolbox executable with arguments built by ParameterParser, appending the
+    /// handle of the top-level owner of the active form so the tool can attach to it.
+    /// </summary>
+    internal class ToolboxStart
+    {
+        #region Private Variables
+        public const string PEToolboxAppName = "PDFToolbox";
+        private const string exe = "PDFToolbox.exe";
+        private const string regKey = "SOFTWARE\\Syromex\\PDFelement12";
+        private const string installKey = "InstallPath";
+        #endregion
+
+        private readonly ParameterParser parser;
+
+        public ParameterParser Parser
+        {
+            get { return this.parser; }
+        }
+
+        /// <summary>
+        /// Constructor for ToolboxStart Class
+        /// </summary>
+        public ToolboxStart()
+        {
+            this.parser = new ParameterParser();
+        }
+
+        public void ModalStart()
+        {
+            this.StartProcess(StartupType.Modal);
+        }
+
+        public int StartExit()
+        {
+            // Waits with a 1000 ms value for the toolbox found by GetExistedFile; the file may be
+            // an empty string when neither the local copy nor the registry path exists.
+            return ToolExitHelper.StartExit(GetExistedFile(), false, 1000);
+        }
+
+        public void StartActivateForm(string entrance, bool enableNotify = true)
+        {
+            List<string> commandLists = new List<string>(2);
+            // "activateform" is always the first argument; the entrance argument is added only
+            // when non-empty, and enablenotify is always last.
+            commandLists.Add(ToolCommand.GetQueotedArgument("activateform"));
+            if (!string.IsNullOrEmpty(entrance))
+            {
+                commandLists.Add(this.parser.GenEnteranceArguments(entrance));
+            }
+            // The flag is passed as "1" or "0", not as a boolean word.
+            commandLists.Add(ToolCommand.GetQueotedArgument("enablenotify", enableNotify ? "1" : "0"));
+            string arguments = ToolCommand.CombineArguments(commandLists);
+            this.StartProcess(arguments);
+        }
+
+        public void Start(string entrance)
+        {
+            string r = this.parser.GenEnteranceArguments(entrance);
+            this.StartProcess(StartupType.Home, r);
+        }
+
+        public void Start(StartupType type, string entrance, bool enableNotify = true)
+        {
+            string r = this.parser.GenEnteranceArguments(entrance);
+            string n = ToolCommand.GetQueotedArgument("enablenotify", enableNotify ? "1" : "0");
+            this.StartProcess(type, r, n);
+        }
+
+        /// <summary>
+        /// Just to support help viewer style
+        /// </summary>
+        /// <param name="type"></param>
+        /// <param name="file"></param>
+        /// <param name="pwd"></param>
+        public void Start(StartupType type, string file, string pwd)
+        {
+            this.StartProcess(type, this.parser.GenFileArguments(file, pwd));
+        }
+
+        /// <summary>
+        /// Just to support merge viewer style
+        /// </summary>
+        /// <param name="type"></param>
+        /// <param name="files"></param>
+        public void Start(StartupType type, IEnumerable<string> files)
+        {
+            this.StartProcess(type, this.parser.GenFileArguments(files));
+        }
+
+        public void Start(StartupType type, IEnumerable<string> files, string entrance)
+        {
+            this.StartProcess(type, this.parser.GenFileArguments(files), this.parser.GenEnteranceArguments(entrance));
+        }
+
+        public void Start(StartupType type, Dictionary<string, string> files)
+        {
+            this.StartProcess(type, this.parser.GenFileArguments(files));
+        }
+
+        /// <summary>
+        /// Just to support convert single file style
+        /// </summary>
+        /// <param name="target"></param>
+        /// <param name="file"></param>
+        /// <param name="pwd"></param>
+        /// <param name="entrance"></param>
+        public void StartConvert(string target, string file, string pwd, string entrance)
+        {
+            string rc = this.parser.GenConvertTypeArguments(target);
+            string r = this.parser.GenEnteranceArguments(entrance);
+            this.StartProcess(StartupType.Convert, rc, this.parser.GenFileArguments(file, pwd), r);
+        }
+
+        /// <summary>
+        /// Just to support merge convert even multiple files including protected
+        /// </summary>
+        /// <param name="files">All files to be converted, if has protected file, the then file must follow ':' identification character!</param>
+        public void StartConvert(IEnumerable<string> files)
+        {
+            this.StartProcess(StartupType.Convert, this.parser.GenFileArguments(files));
+        }
+
+        public void StartConvert(string target, Dictionary<string, string> files)
+        {
+            this.StartProcess(StartupType.Convert, this.parser.GenConvertTypeArguments(target), this.parser.GenFileArguments(files));
+        }
+
+        #region  Private Methods
+
+        private void StartProcess(StartupType startupType, params string[] arguments)
+        {
+            string handle = this.GetActiveHandle();
+            // When no form is found, the "-m" parameter is omitted rather than passed empty.
+            if (!string.IsNullOrEmpty(handle))
+            {
+                // Copies into an array one longer so the "-m" handle parameter always goes after
+                // the caller's arguments.
+                string[] newParams = new string[arguments.Length + 1];
+                arguments.CopyTo(newParams, 0);
+
+                newParams[arguments.Length] = this.parser.GenParam("-m", handle);
+                arguments = newParams;
+            }
+
+            // Throws KeyNotFoundException if the startup type has no entry in SupportStartup; this
+            // lookup is outside the try block below.
+            string commandParamater = ToolboxParameter.SupportStartup[startupType];
+            this.StartProcess(this.parser.GenArguments(commandParamater, arguments));
+        }
+
+        private void StartProcess(string arguments)
+        {
+            // A relative "PDFToolbox.exe" is resolved against the current working directory, not
+            // the application folder.
+            string fileName = GetExistedFile();
+
+            // Start failures, including an empty file name, are only traced; callers get no error
+            // or return value.
+            try
+            {
+                Process.Start(fileName, arguments);
+            }
+            catch (Exception ex)
+            {
+                Trace.Write(string.Concat(
+                    "StartProcess error, fileName: ",
+                    fileName,
+                    ", arguments: ",
+                    arguments,
+                    ", exception: "));
+                Trace.WriteLine(ex);
+            }
+        }
+
+        private string GetExistedFile()
+        {
+            return File.Exists(exe) ? exe : this.GetFileNameByReg();
+        }
+
+        private string GetFileNameByReg()
+        {
+            // Opens the 64- or 32-bit view of HKLM according to the process bitness; a missing key
+            // or value yields an empty string.
+            RegistryKey regKeyPath = Registry.LocalMachine.OpenSubKey(regKey);
+            object regValue = regKeyPath?.GetValue(installKey);
+            string installPath = regValue?.ToString();
+            return string.IsNullOrEmpty(installPath) ? string.Empty : Path.Combine(installPath, exe);
+        }
+
+        private string GetActiveHandle()
+        {
+            string handle = string.Empty;
+
+            // Falls back to the callback only when no form of this application is active, for
+            // example when another window has focus.
+            Form activeForm = Form.ActiveForm ?? (ActiveMainFormCallback?.Invoke());
+            Form form = activeForm;
+
+            // Walks up the Owner chain so the handle passed is the topmost owner, not an owned
+            // dialog.
+            while (form != null)
+            {
+                Form owner = form.Owner;
+                if (owner == null)
+                {
+                    break;
+                }
+                form = owner;
+            }
+
+            if (form != null)
+            {
+                // Reading Handle creates the window handle if it does not exist yet; the value is
+                // the decimal form of the IntPtr.
+                handle = form.Handle.ToString();
+            }
+
+            return handle;
+        }
+
+        /// <summary>
+        /// Optional hook; when null and no form is active, no handle is passed.
+        /// </summary>
+        internal static FormCallback ActiveMainFormCallback { get; set; }
+        internal delegate Form FormCallback();
+
+        #endregion Private Methods
+    }
+}
