@@ -149,7 +149,7 @@ namespace PE.StartupParameters
         bool IsArg(string arg)
         {
             // A token counts as a switch only when it starts with '-' or '/'.
-            return !string.IsNullOrEmpty(arg) && arg.Length > 0 && argList.IndexOf(arg[0]) == 0;
+            return !string.IsNullOrEmpty(arg) && arg.Length > 0 && argList.IndexOf(arg[0]) >= 0;
         }
         #endregion ParameterParser - 参数
 

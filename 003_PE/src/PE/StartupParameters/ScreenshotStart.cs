@@ -14,6 +14,11 @@ namespace PE.StartupParameters
         public const string PECaptureToolAppName = "PECaptureTool";
         public const string ScreenshotToolAppName = "ScreenshotTool";
 
+        static ScreenshotStart()
+        {
+            System.Windows.Forms.Application.ApplicationExit += ApplicationExit_CloseSnapShot;
+        }
+
         public void StartExit()
         {
             ToolExitHelper.StartExit(GetAppPath(), false, 1000);
