@@ -12,9 +12,10 @@ using Xunit;
 // The launchers of PE, each starting a copy of the tool stand-in where it looks.
 public class LauncherTests
 {
+    // The toolbox's own arguments, read as it reads them: its first argument is the startup type.
     static Dictionary<string, string> ParseRecord(string[] record)
     {
-        return new ParameterParser().ParseArguments(record.Skip(1).ToArray(), 0);
+        return new ParameterParser().ParseArguments(record.Skip(1).ToArray());
     }
 
     [Fact]
