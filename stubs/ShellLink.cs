@@ -64,7 +64,7 @@ namespace System.IO
 
             public void GetHotkey(out short pwHotkey)
             {
-                short.TryParse(Get("Hotkey"), out pwHotkey);
+                short.TryParse(ShellLinkFormat.Get(fields, "Hotkey"), out pwHotkey);
             }
 
             public void SetHotkey(short wHotkey)
@@ -75,7 +75,7 @@ namespace System.IO
             public void GetShowCmd(out int piShowCmd)
             {
                 // A new link shows its target in a normal window (SW_SHOWNORMAL).
-                if (!int.TryParse(Get("ShowCmd"), out piShowCmd))
+                if (!int.TryParse(ShellLinkFormat.Get(fields, "ShowCmd"), out piShowCmd))
                 {
                     piShowCmd = 1;
                 }
@@ -89,7 +89,7 @@ namespace System.IO
             public void GetIconLocation(StringBuilder pszIconPath, int cchIconPath, out int piIcon)
             {
                 Fill(pszIconPath, cchIconPath, "IconLocation");
-                int.TryParse(Get("IconIndex"), out piIcon);
+                int.TryParse(ShellLinkFormat.Get(fields, "IconIndex"), out piIcon);
             }
 
             public void SetIconLocation(string pszIconPath, int iIcon)
@@ -147,16 +147,11 @@ namespace System.IO
                 ppszFileName = currentFile;
             }
 
-            private string Get(string name)
-            {
-                string value;
-                return fields.TryGetValue(name, out value) ? value : null;
-            }
 
             // Copies the field into the caller's buffer, at most cch - 1 characters as the shell does.
             private void Fill(StringBuilder buffer, int cch, string name)
             {
-                string value = Get(name) ?? string.Empty;
+                string value = ShellLinkFormat.Get(fields, name) ?? string.Empty;
                 buffer.Clear().Append(value.Length < cch ? value : value.Substring(0, cch - 1));
             }
         }

@@ -22,6 +22,15 @@ internal static class ShellLinkFormat
         return fields;
     }
 
+    /// <summary>
+    /// The field's value, or null when the file has none.
+    /// </summary>
+    public static string Get(Dictionary<string, string> fields, string name)
+    {
+        string value;
+        return fields.TryGetValue(name, out value) ? value : null;
+    }
+
     public static void Save(string path, Dictionary<string, string> fields)
     {
         var lines = new List<string>();

@@ -47,26 +47,26 @@ namespace IWshRuntimeLibrary
 
         public string Arguments
         {
-            get { return Get("Arguments"); }
+            get { return ShellLinkFormat.Get(fields, "Arguments"); }
             set { fields["Arguments"] = value; }
         }
 
         public string Description
         {
-            get { return Get("Description"); }
+            get { return ShellLinkFormat.Get(fields, "Description"); }
             set { fields["Description"] = value; }
         }
 
         public string Hotkey
         {
-            get { return Get("Hotkey"); }
+            get { return ShellLinkFormat.Get(fields, "Hotkey"); }
             set { fields["Hotkey"] = value; }
         }
 
         // Windows Script Host writes the icon as "path,index".
         public string IconLocation
         {
-            get { return Get("IconLocation") + "," + (Get("IconIndex") ?? "0"); }
+            get { return ShellLinkFormat.Get(fields, "IconLocation") + "," + (ShellLinkFormat.Get(fields, "IconIndex") ?? "0"); }
             set
             {
                 int comma = value == null ? -1 : value.LastIndexOf(',');
@@ -86,13 +86,13 @@ namespace IWshRuntimeLibrary
 
         public string TargetPath
         {
-            get { return Get("TargetPath"); }
+            get { return ShellLinkFormat.Get(fields, "TargetPath"); }
             set { fields["TargetPath"] = value; }
         }
 
         public int WindowStyle
         {
-            get { return int.Parse(Get("ShowCmd") ?? "1"); }
+            get { return int.Parse(ShellLinkFormat.Get(fields, "ShowCmd") ?? "1"); }
             set { fields["ShowCmd"] = value.ToString(); }
         }
 
@@ -101,10 +101,5 @@ namespace IWshRuntimeLibrary
             ShellLinkFormat.Save(path, fields);
         }
 
-        private string Get(string name)
-        {
-            string value;
-            return fields.TryGetValue(name, out value) ? value : null;
-        }
     }
 }

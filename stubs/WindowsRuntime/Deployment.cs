@@ -161,9 +161,10 @@ namespace Windows.Management.Deployment
         private static List<Package> ReadStore()
         {
             var packages = new List<Package>();
-            if (File.Exists(StorePath))
+            string storePath = StorePath;
+            if (File.Exists(storePath))
             {
-                foreach (string line in File.ReadAllLines(StorePath))
+                foreach (string line in File.ReadAllLines(storePath))
                 {
                     string[] fields = line.Split('\t');
                     if (fields.Length == 3)
@@ -178,8 +179,9 @@ namespace Windows.Management.Deployment
 
         private static void WriteStore(List<Package> packages)
         {
-            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(StorePath)));
-            File.WriteAllLines(StorePath, packages.Select(item => string.Join("\t", item.Id.FullName, item.Id.Name, item.EffectiveExternalPath)));
+            string storePath = StorePath;
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(storePath)));
+            File.WriteAllLines(storePath, packages.Select(item => string.Join("\t", item.Id.FullName, item.Id.Name, item.EffectiveExternalPath)));
         }
     }
 

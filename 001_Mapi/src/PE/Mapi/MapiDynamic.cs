@@ -81,9 +81,10 @@ namespace PE.Mapi
 			}
 
 			var recipients = new List<MapiRecipDesc>();
-			foreach (string address in recipient.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+			foreach (string item in recipient.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
 			{
-				recipients.Add(new MapiRecipDesc { ulRecipClass = MAPI_TO, lpszName = address.Trim(), lpszAddress = "SMTP:" + address.Trim() });
+				string address = item.Trim();
+				recipients.Add(new MapiRecipDesc { ulRecipClass = MAPI_TO, lpszName = address, lpszAddress = "SMTP:" + address });
 			}
 
 			var files = new List<MapiFileDesc>();
