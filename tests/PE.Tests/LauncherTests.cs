@@ -24,7 +24,7 @@ public class LauncherTests
         using (var tool = new ToolStub())
         using (var form = new Form())
         {
-            tool.Install(Environment.CurrentDirectory, "PDFToolbox.exe");
+            tool.Install(TestFolder.BaseDirectory, "PDFToolbox.exe");
             ToolboxStart.ActiveMainFormCallback = () => form;
             try
             {
@@ -49,7 +49,7 @@ public class LauncherTests
     {
         using (var tool = new ToolStub())
         {
-            tool.Install(Environment.CurrentDirectory, "PDFToolbox.exe");
+            tool.Install(TestFolder.BaseDirectory, "PDFToolbox.exe");
             new ToolboxStart().StartConvert("word", "/docs/a.pdf", "secret", "ribbon");
 
             string[] record = tool.WaitForRecord(8);
@@ -65,12 +65,22 @@ public class LauncherTests
     public void TheToolboxIsFoundByItsInstallPathAndAskedToExit()
     {
         string installPath = TestFolder.Create();
+        string workingDirectory = Environment.CurrentDirectory;
         using (var registry = new RegistryScope())
         using (var tool = new ToolStub(exitCode: 3))
         {
-            Assert.Equal(-1, new ToolboxStart().StartExit());
-
+            // A toolbox that only the working directory holds is not started.
             tool.Install(installPath, "PDFToolbox.exe");
+            Environment.CurrentDirectory = installPath;
+            try
+            {
+                Assert.Equal(-1, new ToolboxStart().StartExit());
+            }
+            finally
+            {
+                Environment.CurrentDirectory = workingDirectory;
+            }
+
             registry.Set(Registry.LocalMachine, @"SOFTWARE\Syromex\PDFelement12", "InstallPath", installPath);
             Assert.Equal(3, new ToolboxStart().StartExit());
             Assert.Equal(new[] { "PDFToolbox.exe", "/exit" }, tool.WaitForRecord(2));

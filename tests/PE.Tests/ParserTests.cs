@@ -32,12 +32,12 @@ public class ParserTests
     [Fact]
     public void TheLaunchUriGivesItsStartupArgumentsTrackIdAndPid()
     {
-        string json = "{\"client_actions\":[{\"StartUpArgs\":\"-open a.pdf\",\"data\":{\"trackId\":\"t-42\",\"pid\":\"5239\"}}]}";
+        string json = @"{""client_actions"":[{""StartUpArgs"":""-open \""C:\\docs\\a b.pdf\"""",""data"":{""trackId"":""t-42"",""pid"":""5239""}}]}";
         string uri = "wsapplaunch://" + Convert.ToBase64String(Encoding.UTF8.GetBytes(json));
 
         WsAppLaunchData data = parser.ParseWsAppLaunchUri(new[] { "PDFelement.exe", uri });
 
-        Assert.Equal("-open a.pdf", data.StartUpArgs);
+        Assert.Equal(@"-open ""C:\docs\a b.pdf""", data.StartUpArgs);
         Assert.Equal("t-42", data.TrackId);
         Assert.Equal("5239", data.Pid);
         Assert.Null(parser.ParseWsAppLaunchUri(new[] { "wsapplaunch://not*base64" }));

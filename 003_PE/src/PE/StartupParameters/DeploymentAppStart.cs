@@ -27,11 +27,13 @@ namespace PE.StartupParameters
                 // If the tool is missing, nothing starts and the method returns false.
                 if (File.Exists(fileName))
                 {
-                    var process = Process.Start(fileName, arguments);
-                    // Blocks the caller until the deployment tool exits. Only an exit code of 0
-                    // counts as success.
-                    process.WaitForExit();
-                    result = process.ExitCode == 0;
+                    using (var process = Process.Start(fileName, arguments))
+                    {
+                        // Blocks the caller until the deployment tool exits. Only an exit code of 0
+                        // counts as success.
+                        process.WaitForExit();
+                        result = process.ExitCode == 0;
+                    }
                 }
             }
             catch (Exception ex)

@@ -81,6 +81,10 @@ namespace PE.StartupParameters
                     proc.EnableRaisingEvents = true;
                     proc.Exited += Process_Exited;
                 }
+                else
+                {
+                    proc.Dispose();
+                }
             }
             catch (Exception ex)
             {

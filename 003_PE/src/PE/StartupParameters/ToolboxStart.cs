@@ -165,8 +165,8 @@ namespace PE.StartupParameters
 
         private void StartProcess(string arguments)
         {
-            // A relative "PDFToolbox.exe" is resolved against the current working directory, not
-            // the application folder.
+            // The toolbox is looked for in the application folder, not in the current working
+            // directory.
             string fileName = GetExistedFile();
 
             // Start failures, including an empty file name, are only traced; callers get no error
@@ -189,15 +189,19 @@ namespace PE.StartupParameters
 
         private string GetExistedFile()
         {
-            return File.Exists(exe) ? exe : this.GetFileNameByReg();
+            string localFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, exe);
+            return File.Exists(localFile) ? localFile : this.GetFileNameByReg();
         }
 
         private string GetFileNameByReg()
         {
             // Opens the 64- or 32-bit view of HKLM according to the process bitness; a missing key
             // or value yields an empty string.
-            RegistryKey regKeyPath = Registry.LocalMachine.OpenSubKey(regKey);
-            object regValue = regKeyPath?.GetValue(installKey);
+            object regValue;
+            using (RegistryKey regKeyPath = Registry.LocalMachine.OpenSubKey(regKey))
+            {
+                regValue = regKeyPath?.GetValue(installKey);
+            }
             string installPath = regValue?.ToString();
             return string.IsNullOrEmpty(installPath) ? string.Empty : Path.Combine(installPath, exe);
         }

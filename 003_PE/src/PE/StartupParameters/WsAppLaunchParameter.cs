@@ -103,7 +103,7 @@ namespace PE.StartupParameters
         
         // 关键字段提取的正则表达式 - 在client_actions中查找
         private static readonly Regex StartUpArgsRegex = new Regex(
-            @"""StartUpArgs""\s*:\s*""([^""]+)""", 
+            @"""StartUpArgs""\s*:\s*""((?:[^""\\]|\\.)+)""", 
             RegexOptions.Compiled);
         
         /// <summary>
@@ -111,14 +111,14 @@ namespace PE.StartupParameters
         /// string value, otherwise the property is null.
         /// </summary>
         private static readonly Regex TrackIdRegex = new Regex(
-            @"""data""\s*:\s*\{[^}]*""trackId""\s*:\s*""([^""]+)""", 
+            @"""data""\s*:\s*\{[^}]*""trackId""\s*:\s*""((?:[^""\\]|\\.)+)""", 
             RegexOptions.Compiled);
         
         /// <summary>
         /// Same limits as trackId: a numeric or empty pid value leaves Pid null.
         /// </summary>
         private static readonly Regex PidRegex = new Regex(
-            @"""data""\s*:\s*\{[^}]*""pid""\s*:\s*""([^""]+)""", 
+            @"""data""\s*:\s*\{[^}]*""pid""\s*:\s*""((?:[^""\\]|\\.)+)""", 
             RegexOptions.Compiled);
 
         /// <summary>
@@ -131,8 +131,8 @@ namespace PE.StartupParameters
         {
             Match match = regex.Match(input);
             // Returns null rather than an empty string when there is no match, so callers can tell
-            // a missing field apart.
-            return match.Success ? match.Groups[1].Value : null;
+            // a missing field apart. Escape sequences in the JSON string are decoded.
+            return match.Success ? Regex.Unescape(match.Groups[1].Value) : null;
         }
     }
 

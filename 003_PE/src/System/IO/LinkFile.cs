@@ -44,8 +44,8 @@ namespace System.IO
                 if (useExistsFile && File.Exists(linkFilePath))
                 {
                     // Loading first keeps what the existing link already stores for every field
-                    // that info leaves null, zero or -1. A failed load is only logged, so writing
-                    // continues from a blank link.
+                    // that info leaves null, zero or -1. A failed load gives false, and the link is
+                    // not overwritten.
                     LinkFile.LoadPersistFile(persistFile, linkFilePath);
                 }
                 //arguments
@@ -117,8 +117,7 @@ namespace System.IO
                     System.Runtime.InteropServices.ComTypes.IPersistFile persistFile = shellLink as System.Runtime.InteropServices.ComTypes.IPersistFile;
                     if (persistFile != null)
                     {
-                        // A failed load is only logged, so the getters below still run against an
-                        // unloaded link.
+                        // A failed load throws, so no getter runs against an unloaded link.
                         LinkFile.LoadPersistFile(persistFile, linkFilePath);
                         //arguments
                         StringBuilder sb = new StringBuilder(4000);
@@ -159,10 +158,10 @@ namespace System.IO
                 catch (Exception e)
                 {
                     PE.Common.Loger.TraceException("LinkFile load exception: ", e);
+                    linkFileInfo = null;
                 }
             }
-            // Null only when the file does not exist. Once it exists, a failure partway returns
-            // the object with the fields read so far.
+            // Null when the file does not exist or cannot be read.
             return linkFileInfo;
         }
 
@@ -172,14 +171,14 @@ namespace System.IO
             {
                 if (persistFile != null)
                 {
-                    // Errors are logged and swallowed, so callers cannot tell whether loading
-                    // worked.
+                    // Errors are logged and thrown on to the caller.
                     persistFile.Load(linkFilePath, 64);
                 }
             }
             catch (Exception e)
             {
                 PE.Common.Loger.TraceException("LinkFile load persist file exception: ", e);
+                throw;
             }
         }
 
