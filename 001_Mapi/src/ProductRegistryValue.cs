@@ -101,9 +101,9 @@ internal static class ProductRegistryValue
 	public static string GetRegistrySubKeyWOW6432ByRoot(string registrySubKey)
 	{
 		const string rootReg = @"SOFTWARE";
-		const string twoReg = @"\WOW6432Node";
+		const string wow6432NodeReg = @"\WOW6432Node";
 
-		GetRegistrySubKeyWOW6432ByRootItem(rootReg, twoReg, ref registrySubKey);
+		GetRegistrySubKeyWOW6432ByRootItem(rootReg, wow6432NodeReg, ref registrySubKey);
 		return registrySubKey;
 	}
 

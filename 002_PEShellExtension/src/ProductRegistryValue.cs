@@ -156,8 +156,8 @@ internal static class ProductRegistryValue
     // 获取当前产品注册表值（WOW6432）。
     private static string GetProductRegistryValueWOW6432(RegistryKey rootRegistry, string registryName)
     {
-        string registrySubKay = GetRegistrySubKeyWOW6432ByRoot(@"SOFTWARE\Syromex\PDFelement13");
-        return GetRegistryValue(rootRegistry, registrySubKay, registryName);
+        string registrySubKey = GetRegistrySubKeyWOW6432ByRoot(@"SOFTWARE\Syromex\PDFelement13");
+        return GetRegistryValue(rootRegistry, registrySubKey, registryName);
     }
     // 设置当前产品注册表值。
     public static void SetProductRegistryValue(RegistryKey rootRegistry, string registryName, string value)
@@ -167,8 +167,8 @@ internal static class ProductRegistryValue
     // 设置当前产品注册表值（WOW6432）。
     public static void SetProductRegistryValueWOW6432(RegistryKey rootRegistry, string registryName, string value)
     {
-        string registrySubKay = GetRegistrySubKeyWOW6432ByRoot(@"SOFTWARE\Syromex\PDFelement13");
-        SetRegistryValue(rootRegistry, registrySubKay, registryName, value);
+        string registrySubKey = GetRegistrySubKeyWOW6432ByRoot(@"SOFTWARE\Syromex\PDFelement13");
+        SetRegistryValue(rootRegistry, registrySubKey, registryName, value);
     }
 
     // 获取 SOFTWARE 子项的 WOW6432Node 注册表键名。

@@ -33,8 +33,8 @@ namespace PE.Common
         {
             // The lookup is delegated entirely to DeploymentAppStart; a new instance is created on
             // every call, so no result is cached between calls.
-            PE.StartupParameters.DeploymentAppStart d_start = new PE.StartupParameters.DeploymentAppStart ();
-            return d_start.FindNotifyDeviceBoot (startupName, fileNameWithoutExtension);
+            PE.StartupParameters.DeploymentAppStart deploymentAppStart = new PE.StartupParameters.DeploymentAppStart ();
+            return deploymentAppStart.FindNotifyDeviceBoot (startupName, fileNameWithoutExtension);
         }
     }
 }

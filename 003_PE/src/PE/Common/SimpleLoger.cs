@@ -18,8 +18,8 @@ namespace PE.Common
             try {
                 string extension = ".log";
                 string applicationData = Environment.GetFolderPath (Environment.SpecialFolder.ApplicationData);
-                var deploymentPath = Path.Combine (Path.Combine (Path.Combine (applicationData, "Syromex"), "PDFelement9"), "Log");
-                var directoryInfo = new DirectoryInfo (deploymentPath);
+                var logPath = Path.Combine (Path.Combine (Path.Combine (applicationData, "Syromex"), "PDFelement9"), "Log");
+                var directoryInfo = new DirectoryInfo (logPath);
                 // Rotation must run before the new listener opens file 0; otherwise the renamed
                 // file would still be held open by the writer.
                 MoveOld (directoryInfo, fileNameWithoutExtension, extension, maxCount);
@@ -34,7 +34,7 @@ namespace PE.Common
 
                 // The current run always writes to index 0, e.g. Deploy0.log; older runs sit at
                 // higher indices.
-                listener = new TimeTextWriterTraceListener (Path.Combine (deploymentPath, fileNameWithoutExtension + "0" + extension));
+                listener = new TimeTextWriterTraceListener (Path.Combine (logPath, fileNameWithoutExtension + "0" + extension));
                 listener.TraceOutputOptions |= TraceOptions.DateTime;
                 Trace.Listeners.Add (listener);
 

@@ -30,9 +30,9 @@ namespace PE.StartupParameters
 			{
 				// Empty segments are dropped, so an empty argument does not survive a round trip.
 				// A null or empty string leaves Args unchanged.
-				string[] argsBase64 = str.Split(new char[] { Separator }, StringSplitOptions.RemoveEmptyEntries);
+				string[] escapedArgs = str.Split(new char[] { Separator }, StringSplitOptions.RemoveEmptyEntries);
 
-				Args = Array.ConvertAll(argsBase64, item => Uri.UnescapeDataString(item));
+				Args = Array.ConvertAll(escapedArgs, item => Uri.UnescapeDataString(item));
 			}
 		}
 	}

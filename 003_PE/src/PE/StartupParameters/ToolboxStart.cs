@@ -70,15 +70,15 @@ namespace PE.StartupParameters
 
         public void Start(string entrance)
         {
-            string r = this.parser.GenEnteranceArguments(entrance);
-            this.StartProcess(StartupType.Home, r);
+            string entranceArguments = this.parser.GenEnteranceArguments(entrance);
+            this.StartProcess(StartupType.Home, entranceArguments);
         }
 
         public void Start(StartupType type, string entrance, bool enableNotify = true)
         {
-            string r = this.parser.GenEnteranceArguments(entrance);
-            string n = ToolCommand.GetQueotedArgument("enablenotify", enableNotify ? "1" : "0");
-            this.StartProcess(type, r, n);
+            string entranceArguments = this.parser.GenEnteranceArguments(entrance);
+            string enableNotifyArgument = ToolCommand.GetQueotedArgument("enablenotify", enableNotify ? "1" : "0");
+            this.StartProcess(type, entranceArguments, enableNotifyArgument);
         }
 
         /// <summary>
@@ -121,9 +121,9 @@ namespace PE.StartupParameters
         /// <param name="entrance"></param>
         public void StartConvert(string target, string file, string pwd, string entrance)
         {
-            string rc = this.parser.GenConvertTypeArguments(target);
-            string r = this.parser.GenEnteranceArguments(entrance);
-            this.StartProcess(StartupType.Convert, rc, this.parser.GenFileArguments(file, pwd), r);
+            string convertTypeArguments = this.parser.GenConvertTypeArguments(target);
+            string entranceArguments = this.parser.GenEnteranceArguments(entrance);
+            this.StartProcess(StartupType.Convert, convertTypeArguments, this.parser.GenFileArguments(file, pwd), entranceArguments);
         }
 
         /// <summary>
@@ -159,8 +159,8 @@ namespace PE.StartupParameters
 
             // Throws KeyNotFoundException if the startup type has no entry in SupportStartup; this
             // lookup is outside the try block below.
-            string commandParamater = ToolboxParameter.SupportStartup[startupType];
-            this.StartProcess(this.parser.GenArguments(commandParamater, arguments));
+            string commandParameter = ToolboxParameter.SupportStartup[startupType];
+            this.StartProcess(this.parser.GenArguments(commandParameter, arguments));
         }
 
         private void StartProcess(string arguments)
@@ -212,8 +212,7 @@ namespace PE.StartupParameters
 
             // Falls back to the callback only when no form of this application is active, for
             // example when another window has focus.
-            Form activeForm = Form.ActiveForm ?? (ActiveMainFormCallback?.Invoke());
-            Form form = activeForm;
+            Form form = Form.ActiveForm ?? (ActiveMainFormCallback?.Invoke());
 
             // Walks up the Owner chain so the handle passed is the topmost owner, not an owned
             // dialog.
