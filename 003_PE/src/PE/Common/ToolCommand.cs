@@ -16,7 +16,7 @@ namespace PE.Common
             return "/" + name;
         }
 
-        public static string GetQueotedArgument(string name)
+        public static string GetQuotedArgument(string name)
         {
             return Quote(GetArgument(name));
         }
@@ -24,9 +24,9 @@ namespace PE.Common
         /// <summary>
         /// The switch and its value, each in double quotes, for example "/path" "value".
         /// </summary>
-        public static string GetQueotedArgument(string name, string value)
+        public static string GetQuotedArgument(string name, string value)
         {
-            return GetQueotedArgument(name) + " " + Quote(value);
+            return GetQuotedArgument(name) + " " + Quote(value);
         }
 
         /// <summary>
@@ -37,7 +37,7 @@ namespace PE.Common
             return string.Join(" ", arguments);
         }
 
-        public static string CombineNotQueoteds(IEnumerable<string> arguments)
+        public static string CombineUnquotedArguments(IEnumerable<string> arguments)
         {
             return CombineArguments(arguments.Select(Quote));
         }

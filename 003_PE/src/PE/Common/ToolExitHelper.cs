@@ -15,7 +15,7 @@ namespace PE.Common
         /// <returns>The tool's exit code; -1 when it is missing, does not start or does not end in time.</returns>
         public static int StartExit(string fileName, bool useShellExecute, int milliseconds)
         {
-            var arguments = ToolCommand.GetQueotedArgument("exit");
+            var arguments = ToolCommand.GetQuotedArgument("exit");
             try
             {
                 if (string.IsNullOrEmpty(fileName) || !File.Exists(fileName))

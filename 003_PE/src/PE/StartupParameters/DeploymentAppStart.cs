@@ -18,7 +18,7 @@ namespace PE.StartupParameters
             dstArgs.Add(ToolCommand.GetArgument("deviceboot"));
             dstArgs.Add(startupName);
 
-            var arguments = ToolCommand.CombineNotQueoteds(dstArgs);
+            var arguments = ToolCommand.CombineUnquotedArguments(dstArgs);
             var fileName = GetAppPath();
 
             var result = false;

@@ -17,7 +17,7 @@ namespace PE.StartupParameters
         }
         public void StartShowSettingHotKey()
         {
-            var arguments = ToolCommand.GetQueotedArgument("setting", "hotkey");
+            var arguments = ToolCommand.GetQuotedArgument("setting", "hotkey");
             StartProcess(arguments);
         }
 

@@ -50,16 +50,16 @@ namespace PE.StartupParameters
             var args = new List<string>(3);
 
             // The flag is sent as "1" or "0".
-            args.Add(ToolCommand.GetQueotedArgument("enablenotify", enableNotify ? "1" : "0"));
+            args.Add(ToolCommand.GetQuotedArgument("enablenotify", enableNotify ? "1" : "0"));
 
             // 不带后缀
             path = Path.GetFileNameWithoutExtension(path);
-            args.Add(ToolCommand.GetQueotedArgument("path", path));
+            args.Add(ToolCommand.GetQuotedArgument("path", path));
 
             // The entrance argument is omitted entirely when it is null or empty.
             if (!string.IsNullOrEmpty(entrance))
             {
-                args.Add(ToolCommand.GetQueotedArgument("entrance", entrance));
+                args.Add(ToolCommand.GetQuotedArgument("entrance", entrance));
             }
 
             return ToolCommand.CombineArguments(args);

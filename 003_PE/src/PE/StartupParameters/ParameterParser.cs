@@ -69,7 +69,7 @@ namespace PE.StartupParameters
         {
             return GenParam(ConvertTypeArg, type);
         }
-        public string GenEnteranceArguments(string entrance)
+        public string GenEntranceArguments(string entrance)
         {
             return GenParam(EntranceArg, entrance);
         }

@@ -34,19 +34,19 @@ namespace PE.StartupParameters
 
             if (isScrolling)
             {
-                var scrolling = ToolCommand.GetQueotedArgument("scrolling");
+                var scrolling = ToolCommand.GetQuotedArgument("scrolling");
                 args.Add(scrolling);
             }
 
             if (!string.IsNullOrEmpty(entrance))
             {
-                var escape = ToolCommand.GetQueotedArgument("entrance", entrance);
+                var escape = ToolCommand.GetQuotedArgument("entrance", entrance);
                 args.Add(escape);
             }
 
             // enablenotify is always sent and is placed last, after the optional scrolling and
             // entrance arguments.
-            var enableNotifyString = ToolCommand.GetQueotedArgument("enablenotify", enableNotify ? "1" : "0");
+            var enableNotifyString = ToolCommand.GetQuotedArgument("enablenotify", enableNotify ? "1" : "0");
             args.Add(enableNotifyString);
 
             var arguments = ToolCommand.CombineArguments(args);

@@ -57,27 +57,27 @@ namespace PE.StartupParameters
             List<string> commandLists = new List<string>(2);
             // "activateform" is always the first argument; the entrance argument is added only
             // when non-empty, and enablenotify is always last.
-            commandLists.Add(ToolCommand.GetQueotedArgument("activateform"));
+            commandLists.Add(ToolCommand.GetQuotedArgument("activateform"));
             if (!string.IsNullOrEmpty(entrance))
             {
-                commandLists.Add(this.parser.GenEnteranceArguments(entrance));
+                commandLists.Add(this.parser.GenEntranceArguments(entrance));
             }
             // The flag is passed as "1" or "0", not as a boolean word.
-            commandLists.Add(ToolCommand.GetQueotedArgument("enablenotify", enableNotify ? "1" : "0"));
+            commandLists.Add(ToolCommand.GetQuotedArgument("enablenotify", enableNotify ? "1" : "0"));
             string arguments = ToolCommand.CombineArguments(commandLists);
             this.StartProcess(arguments);
         }
 
         public void Start(string entrance)
         {
-            string entranceArguments = this.parser.GenEnteranceArguments(entrance);
+            string entranceArguments = this.parser.GenEntranceArguments(entrance);
             this.StartProcess(StartupType.Home, entranceArguments);
         }
 
         public void Start(StartupType type, string entrance, bool enableNotify = true)
         {
-            string entranceArguments = this.parser.GenEnteranceArguments(entrance);
-            string enableNotifyArgument = ToolCommand.GetQueotedArgument("enablenotify", enableNotify ? "1" : "0");
+            string entranceArguments = this.parser.GenEntranceArguments(entrance);
+            string enableNotifyArgument = ToolCommand.GetQuotedArgument("enablenotify", enableNotify ? "1" : "0");
             this.StartProcess(type, entranceArguments, enableNotifyArgument);
         }
 
@@ -104,7 +104,7 @@ namespace PE.StartupParameters
 
         public void Start(StartupType type, IEnumerable<string> files, string entrance)
         {
-            this.StartProcess(type, this.parser.GenFileArguments(files), this.parser.GenEnteranceArguments(entrance));
+            this.StartProcess(type, this.parser.GenFileArguments(files), this.parser.GenEntranceArguments(entrance));
         }
 
         public void Start(StartupType type, Dictionary<string, string> files)
@@ -122,7 +122,7 @@ namespace PE.StartupParameters
         public void StartConvert(string target, string file, string pwd, string entrance)
         {
             string convertTypeArguments = this.parser.GenConvertTypeArguments(target);
-            string entranceArguments = this.parser.GenEnteranceArguments(entrance);
+            string entranceArguments = this.parser.GenEntranceArguments(entrance);
             this.StartProcess(StartupType.Convert, convertTypeArguments, this.parser.GenFileArguments(file, pwd), entranceArguments);
         }
 
