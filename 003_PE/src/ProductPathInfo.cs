@@ -120,13 +120,13 @@ internal class ProductPathInfo
     protected static ProductPathInfo GetEmptyInfo(ProductType productType)
     {
         ProductPathInfo productPathInfo = new ProductPathInfo();
-        var company = string.Empty;
+        var empty = string.Empty;
 
         productPathInfo.ProductType = productType;
-        productPathInfo.Company = company;
-        productPathInfo.ProductName = company;
-        productPathInfo.DefaultName = company;
-        productPathInfo.DefaultFullName = company;
+        productPathInfo.Company = empty;
+        productPathInfo.ProductName = empty;
+        productPathInfo.DefaultName = empty;
+        productPathInfo.DefaultFullName = empty;
 
         return productPathInfo;
     }

@@ -40,8 +40,8 @@ namespace PE.StartupParameters
 
             if (!string.IsNullOrEmpty(entrance))
             {
-                var escape = ToolCommand.GetQuotedArgument("entrance", entrance);
-                args.Add(escape);
+                var entranceArgument = ToolCommand.GetQuotedArgument("entrance", entrance);
+                args.Add(entranceArgument);
             }
 
             // enablenotify is always sent and is placed last, after the optional scrolling and
