@@ -217,6 +217,6 @@ internal static class ProductRegistryValue
 
 	private static void TraceException(string message, Exception ex)
 	{
-		System.Diagnostics.Trace.WriteLineIf(true, string.Format("{0}\r\n{1}", (object)message, (object)ex));
+		System.Diagnostics.Trace.WriteLineIf(true, string.Format("{0}\r\n{1}", message, ex));
 	}
 }

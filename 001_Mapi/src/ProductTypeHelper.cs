@@ -149,7 +149,7 @@ static class ProductTypeHelper
 
 	public static int GetMajorVersion(ProductType productType)
 	{
-		return (int)(((int) productType)/10000);
+		return (int)productType / (int)ProductType.VersionMajor1;
 	}
 
 	public static IList<ProductType> GetSortByMajorVersion(IList<ProductType> productTypes)

@@ -183,7 +183,7 @@ static class ProductTypeHelper
 	{
 		// The major version is encoded as the enum value divided by 10000, using integer division.
 		// For example, a value of 120000 gives 12.
-		return (int)((int)productType / 10000);
+		return (int)productType / (int)ProductType.VersionMajor1;
 	}
 	public static IList<ProductType> GetSortByMajorVersion(IList<ProductType> productTypes)
 	{

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Runtime.InteropServices;
 using PEShellExtension.Msix;
-using System.Security.Policy;
 
 namespace PEShellExtension.Installer2
 {

@@ -1,14 +1,10 @@
 using System;
 using System.IO;
 using System.Collections.Generic;
-using System.Collections;
 using System.Windows.Forms;
 using System.Diagnostics;
-using System.Text;
 using PE.Common;
-using System.Xml.Serialization;
 using Microsoft.Win32;
-using Convert = System.Convert;
 
 namespace PE.StartupParameters
 {
@@ -153,7 +149,7 @@ namespace PE.StartupParameters
                 string[] newParams = new string[arguments.Length + 1];
                 arguments.CopyTo(newParams, 0);
 
-                newParams[arguments.Length] = this.parser.GenParam("-m", handle);
+                newParams[arguments.Length] = this.parser.GenParam(ParameterParser.MainArg, handle);
                 arguments = newParams;
             }
 

@@ -38,7 +38,7 @@ namespace System.IO
                 IShellLink shellLink = (IShellLink)new ShellLink();
                 // The as cast queries the same COM object for IPersistFile. Null means nothing can
                 // be loaded or saved.
-                System.Runtime.InteropServices.ComTypes.IPersistFile persistFile = shellLink as System.Runtime.InteropServices.ComTypes.IPersistFile;
+                IPersistFile persistFile = shellLink as IPersistFile;
 
                 //使用已存在的link file
                 if (useExistsFile && File.Exists(linkFilePath))
@@ -114,7 +114,7 @@ namespace System.IO
                 {
                     linkFileInfo = new LinkFileInfo();
                     IShellLink shellLink = (IShellLink)new ShellLink();
-                    System.Runtime.InteropServices.ComTypes.IPersistFile persistFile = shellLink as System.Runtime.InteropServices.ComTypes.IPersistFile;
+                    IPersistFile persistFile = shellLink as IPersistFile;
                     if (persistFile != null)
                     {
                         // A failed load throws, so no getter runs against an unloaded link.
@@ -165,7 +165,7 @@ namespace System.IO
             return linkFileInfo;
         }
 
-        private static void LoadPersistFile(System.Runtime.InteropServices.ComTypes.IPersistFile persistFile, string linkFilePath)
+        private static void LoadPersistFile(IPersistFile persistFile, string linkFilePath)
         {
             try
             {
